@@ -2,7 +2,6 @@
  * Tests of the hardware jobs: the OS version read from os-release, and the machine names.
  */
 using Launcher.OS.Interfaces;
-using Launcher.OS.Linux;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Testing;
 using System;

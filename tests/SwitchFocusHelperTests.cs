@@ -2,7 +2,6 @@
  * Tests of the focus job against a fake xdotool script put first on PATH; PATH is put back after
  * each test.
  */
-using Launcher.OS.Linux;
 using Launcher.Resources;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Testing;
