@@ -59,7 +59,7 @@ namespace Launcher.OS.Linux
 
         private void RunAndWaitForProcess(string commandPath, string arguments)
         {
-            Process p = Process.Start(new ProcessStartInfo()
+            using Process p = Process.Start(new ProcessStartInfo()
             {
                 FileName = commandPath,
                 Arguments = arguments,
@@ -75,12 +75,12 @@ namespace Launcher.OS.Linux
                 return;
             }
 
-            // Both redirected streams are read only after exit, and a warning is logged only when
-            // the error text is non-blank, with standard output included.
+            // Both redirected streams are read to the end and closed only after exit, and a warning
+            // is logged only when the error text is non-blank, with standard output included.
             p.WaitForExit();
 
-            string error = p.StandardError.ReadToEnd();
-            string output = p.StandardOutput.ReadToEnd();
+            string error = ReadFromStream(p.StandardError);
+            string output = ReadFromStream(p.StandardOutput);
             if (!string.IsNullOrWhiteSpace(error))
             {
                 _logger.LogWarning(TextResources.ConnectorFocus.ProcessError(commandPath, error, output));
@@ -89,7 +89,7 @@ namespace Launcher.OS.Linux
 
         private string GetCommandPath(string commandName)
         {
-            Process p = Process.Start(new ProcessStartInfo()
+            using Process p = Process.Start(new ProcessStartInfo()
             {
                 FileName = "which",
                 Arguments = commandName,
@@ -126,8 +126,8 @@ namespace Launcher.OS.Linux
 
         private static string ReadFromStream(TextReader reader)
         {
-            // Disposing the reader also closes the process's output stream after it has been read
-            // to the end.
+            // Disposing the reader also closes the process's stream after it has been read to the
+            // end.
             using (reader)
             {
                 return reader.ReadToEnd();
