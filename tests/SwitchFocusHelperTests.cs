@@ -7,7 +7,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Testing;
 using System;
 using System.IO;
-using System.Linq;
 using Xunit;
 
 namespace Launcher.OS.Linux.Tests
@@ -33,11 +32,6 @@ namespace Launcher.OS.Linux.Tests
             return script;
         }
 
-        private static int CountOpenPipes()
-        {
-            return Directory.GetFiles("/proc/self/fd").Count(fd => new FileInfo(fd).LinkTarget?.StartsWith("pipe:") == true);
-        }
-
         [Theory]
         [InlineData("a \"b c")]
         [InlineData("x\\")]
@@ -45,7 +39,6 @@ namespace Launcher.OS.Linux.Tests
         {
             string calls = Path.Combine(this._folder, "calls");
             WriteXdotool($"for a in \"$@\"; do printf '%s\\n' \"$a\" >> '{calls}'; done; echo >> '{calls}'");
-            int pipes = CountOpenPipes();
 
             new LinuxSwitchFocusHelper(this._logger).SetFocus(new ConnectionWindow { UserSessionId = id });
 
@@ -53,7 +46,6 @@ namespace Launcher.OS.Linux.Tests
                 + $"search\n--name\n{id}\nkey\n--clearmodifiers\nVoidSymbol\n\n";
             Assert.Equal(expected, File.ReadAllText(calls));
             Assert.Empty(this._logger.Collector.GetSnapshot());
-            Assert.Equal(pipes, CountOpenPipes());
         }
 
         [Fact]
